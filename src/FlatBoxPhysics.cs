@@ -33,9 +33,9 @@ public class FlatBoxPhysics : MonoBehaviour {
 
     public Vector3[] GetLines()
     {
-        // Sized from lineCount, so it must agree with the number of points the shapes return; each
-        // mesh returns 2*lineCount-2 points, not lineCount.
-        Vector3[] lines = new Vector3[lineCount * 2 - 2];
+        // Sized from the points the shapes return: each box gives 8, each mesh as many as its
+        // GetLines gives.
+        Vector3[] lines = new Vector3[boxes.Count * 8 + meshes.Sum(m => m.GetLines().Length)];
         int curLine = 0;
         for (int i = 0; i < boxes.Count; i++) //boxes
         {

@@ -86,7 +86,7 @@ public class LevelSelectButton : MonoBehaviour {
 		// The marks show only when the best class for that result is at least the current speed
 		// class. Hovering swaps the dash for a symbol.
 		if (thisLevel.bestCompletedClass >= masterScript.currentSpeedClass) {
-			if (mouseInHere){completedText.displayText = "≡";} else {completedText.displayText = "-";}
+			if (mouseInHere){completedText.displayText = "¨";} else {completedText.displayText = "-";}
 		} else {
 			completedText.displayText = "";
 		}
