@@ -67,7 +67,7 @@ public static class Build
 
 	public static GameObject Camera(float x, float y, float z, Color background)
 	{
-		var cam = Obj("Main Camera", x, y, z);
+		var cam = Obj("MainCamera", x, y, z);
 		cam.Add<Camera>();
 		cam.Add<DrawSelfList>();
 		var bg = Obj("Background", 0, 0, 1, cam.transform).Add<DrawRect>();

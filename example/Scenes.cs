@@ -74,7 +74,7 @@ public static partial class Scenes
 		Obj("_Font").Add<FontScript>().defaultFontFile = new TextAsset("stroke font: the glyphs are built in");
 		Obj("_GlobalLineStyles").Add<GlobalLineStyles>();
 		Obj("_FBPhysics").Add<FlatBoxPhysics>();
-		Obj("Main Camera", 0, 0, -10).Add<Camera>();
+		Obj("MainCamera", 0, 0, -10).Add<Camera>();
 	}
 
 	/// <summary>An achievement's icon: a ring of 3 to 7 sides and a bar.</summary>
