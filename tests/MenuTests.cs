@@ -301,6 +301,21 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	/// <summary>Chains of 30, 50 and 70 portals unlock achievements 11, 12 and 13, and nothing else does.</summary>
+	[Fact]
+	public void PortalChainsUnlockTheirAchievements()
+	{
+		var host = Game.Start();
+		host.Do("frames 1", "send __Master BeginEndurance", "frames 2");
+		var ach = GameObject.Find("_Achievements").GetComponent<AchievementScript>();
+		foreach (var (before, unlocked) in new[] { (28, -1), (29, 11), (49, 12), (69, 13) })
+		{
+			var exit = CurrentLevel().Exit.transform.position;
+			host.Do($"set _EnduranceControl EnduranceControl portalsHit {before}", $"move Player {exit.x} {exit.y} 0", "frames 2");
+			for (int id = 11; id <= 13; id++) Assert.Equal(id <= unlocked, ach.IsUnlocked(id));
+		}
+	}
+
 	/// <summary>Both start directions come up, each turning the player and picking a first level that enters that way.</summary>
 	[Fact]
 	public void EnduranceStartsEitherWay()
