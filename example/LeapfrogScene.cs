@@ -37,20 +37,25 @@ public static partial class Scenes
 		lf.shineyPrefab = Engine.Prefab(shiney);
 	}
 
-	/// <summary>A frog: a body collider, a foot trigger below it that does not touch it, and its
-	/// animated body drawn as a collection.</summary>
+	/// <summary>A frog: a body collider (its back, small and high, so that a frog coming down beside
+	/// its buddy does not touch it), a foot trigger below it that does not touch it (it reaches into
+	/// a pointy ground's collider while the frog stands on it), and its animated body drawn as a
+	/// collection. The script stands frogs at y 2 facing +z turned to +x, so the body is drawn
+	/// side-on in the y-z plane with its feet on the ground; at the title they face each other.</summary>
 	static GameObject Frog(string name, float x, bool a, LeapfrogScript lf, out GameObject anim)
 	{
 		var frog = Obj(name, x, 2);
-		Box(frog, 1, 1, 1, false, 0.6f);
-		var foot = Obj(name + "Foot", 0, -0.8f, 0, frog.transform);
+		frog.transform.eulerAngles = new Vector3(0, a ? 90 : -90, 0);
+		Box(frog, 0.5f, 0.5f, 0.5f, false, -0.85f);
+		var foot = Obj(name + "Foot", 0, -1.9f, 0, frog.transform);
 		Box(foot, 0.5f, 0.5f, 0.5f, true);
 		var trigger = foot.Add<LFfootTrigger>();
 		trigger.lfScript = lf;
 		trigger.a = a;
 		anim = Obj(name + "Anim", 0, 0, 0, frog.transform);
 		anim.Add<Animation>();
-		Points(anim, -0.5f, -0.9f, -0.6f, 0.2f, 0, 1, 0.6f, 0.2f, 0.5f, -0.9f);
+		float[] side = { -0.8f, -2, -0.9f, -1.3f, -0.4f, -0.7f, 0.4f, -0.6f, 0.8f, -1.1f, 0.5f, -1.4f, 0.6f, -2 };
+		for (int i = 0; i + 1 < side.Length; i += 2) Obj("p" + i / 2, 0, side[i + 1], side[i], anim.transform);
 		anim.Add<CollectionPart>().parts = Children(anim.transform);
 		anim.Add<CollectionDraw>();
 		return frog;
