@@ -45,7 +45,6 @@ public static partial class Scenes
 	static GameObject Frog(string name, float x, bool a, LeapfrogScript lf, out GameObject anim)
 	{
 		var frog = Obj(name, x, 2);
-		frog.transform.eulerAngles = new Vector3(0, a ? 90 : -90, 0);
 		Box(frog, 0.5f, 0.5f, 0.5f, false, -0.85f);
 		var foot = Obj(name + "Foot", 0, -1.9f, 0, frog.transform);
 		Box(foot, 0.5f, 0.5f, 0.5f, true);
@@ -58,6 +57,7 @@ public static partial class Scenes
 		for (int i = 0; i + 1 < side.Length; i += 2) Obj("p" + i / 2, 0, side[i + 1], side[i], anim.transform);
 		anim.Add<CollectionPart>().parts = Children(anim.transform);
 		anim.Add<CollectionDraw>();
+		frog.transform.eulerAngles = new Vector3(0, a ? 90 : -90, 0); // turned with its parts
 		return frog;
 	}
 }
