@@ -48,7 +48,6 @@ namespace UnityEngine
         public static Vector3 right => new Vector3(1f, 0f, 0f);
         public static Vector3 left => new Vector3(-1f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
-        public static Vector3 back => new Vector3(0f, 0f, -1f);
 
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => MathF.Sqrt(sqrMagnitude);
@@ -111,11 +110,9 @@ namespace UnityEngine
         public static Color black => new Color(0f, 0f, 0f, 1f);
         public static Color red => new Color(1f, 0f, 0f, 1f);
         public static Color green => new Color(0f, 1f, 0f, 1f);
-        public static Color blue => new Color(0f, 0f, 1f, 1f);
         public static Color cyan => new Color(0f, 1f, 1f, 1f);
         public static Color yellow => new Color(1f, 0.92f, 0.016f, 1f);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
-        public static Color grey => gray;
         public static Color magenta => new Color(1f, 0f, 1f, 1f);
         public static Color clear => new Color(0f, 0f, 0f, 0f);
 
@@ -252,32 +249,17 @@ namespace UnityEngine
         public const float PI = MathF.PI;
         public const float Deg2Rad = MathF.PI / 180f;
         public const float Rad2Deg = 180f / MathF.PI;
-        public const float Infinity = float.PositiveInfinity;
-        public static readonly float Epsilon = float.Epsilon;
 
         public static float Sin(float f) => MathF.Sin(f);
         public static float Cos(float f) => MathF.Cos(f);
         public static float Tan(float f) => MathF.Tan(f);
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-        public static float Sqrt(float f) => MathF.Sqrt(f);
         public static float Abs(float f) => MathF.Abs(f);
-        public static int Abs(int v) => Math.Abs(v);
         public static float Min(float a, float b) => a < b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-        public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-        public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float Floor(float f) => MathF.Floor(f);
-        public static float Ceil(float f) => MathF.Ceiling(f);
-        public static int FloorToInt(float f) => (int)MathF.Floor(f);
         public static float Round(float f) => MathF.Round(f);
         public static int RoundToInt(float f) => (int)MathF.Round(f);
-        public static float Pow(float f, float p) => MathF.Pow(f, p);
-        public static bool Approximately(float a, float b) =>
-            MathF.Abs(b - a) < MathF.Max(1e-6f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), Epsilon * 8f);
     }
 
     public static class Random
@@ -286,7 +268,7 @@ namespace UnityEngine
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
         // Next() is in [0, int.MaxValue - 1], so this is [0, 1] with both ends reachable.
-        public static float value => (float)(rng.Next() / (double)(int.MaxValue - 1));
+        static float value => (float)(rng.Next() / (double)(int.MaxValue - 1));
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float a, float b)
         {
@@ -301,19 +283,16 @@ namespace UnityEngine
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
         public Vector3 GetPoint(float distance) => origin + direction * distance;
-        public override string ToString() => $"Origin: {origin}, Dir: {direction}";
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
         public float distance;
-        public Vector3 normal;
     }
 
     public struct Resolution
     {
         public int width, height;
-        public override string ToString() => $"{width} x {height}";
     }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
+		float fieldOfView = 60;
 		public Color backgroundColor = Color.black;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
