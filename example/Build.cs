@@ -71,7 +71,8 @@ public static class Build
 		cam.Add<Camera>();
 		cam.Add<DrawSelfList>();
 		var bg = Obj("Background", 0, 0, 1, cam.transform).Add<DrawRect>();
-		bg.isBgRect = true; bg.hasOutline = false; bg.col = background;
+		// A unit in front of the camera, its own rect spans the view, as the editor shows it.
+		bg.isBgRect = true; bg.hasOutline = false; bg.col = background; bg.height = 1.1547f; bg.width = bg.height * 4 / 3;
 		return cam;
 	}
 
