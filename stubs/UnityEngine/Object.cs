@@ -96,7 +96,7 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			foreach (var go in Engine.objects)
-				if (!go.destroyed && !go.isPrefab && go.name == name) return go;
+				if (!go.destroyed && go.name == name) return go;
 			return null;
 		}
 	}

@@ -62,7 +62,7 @@ namespace UnityEngine
 		{
 			var colliders = new List<Collider>();
 			foreach (var go in Engine.objects)
-				if (!go.destroyed && !go.isPrefab) colliders.AddRange(go.GetComponents<Collider>());
+				if (!go.destroyed) colliders.AddRange(go.GetComponents<Collider>());
 			var corners = new Dictionary<Collider, Vector3[]>();
 			foreach (var c in colliders) corners[c] = c.Corners();
 			var now = new HashSet<(Collider, Collider)>();

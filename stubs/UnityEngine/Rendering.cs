@@ -26,7 +26,7 @@ namespace UnityEngine
 			get
 			{
 				foreach (var go in Engine.objects)
-					if (!go.destroyed && !go.isPrefab && go.GetComponent<Camera>() is Camera c) return c;
+					if (!go.destroyed && go.GetComponent<Camera>() is Camera c) return c;
 				return null;
 			}
 		}
@@ -96,7 +96,7 @@ namespace UnityEngine
 			{
 				var points = new Vector3[n];
 				for (int k = 0; k < n; k++) points[k] = vertices[i + k].Item1;
-				Engine.Record(n == 3, pixels, vertices[i].Item2, points);
+				Engine.Record(pixels, vertices[i].Item2, points);
 			}
 			vertices.Clear();
 		}
