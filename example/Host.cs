@@ -57,7 +57,7 @@ public class Host
 				default: return $"unknown command {w[0]}\n";
 			}
 		}
-		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException) { return $"bad command: {line}\n"; }
+		catch (Exception) { return $"bad command: {line}\n"; }
 	}
 
 	static string Do(Action a) { a(); return ""; }

@@ -49,8 +49,10 @@ public static partial class Scenes
 		var overlay = Obj("AchOverlay", 0, 0, 0, ach.transform);
 		var window = Rect("AchWindow", overlay.transform, 4.5f, 8.6f, 5.5f, 1.4f, Dark);
 		window.isOverlay = true;
-		ach.achievementWindow = window.gameObject;
-		ach.achievementTitleText = Text("AchTitle", window.transform, 0.5f, 0, "", 0.17f);
+		// The script places the icon copy relative to the window at the scale it was laid out with.
+		ach.achievementWindow = Scaled(window.gameObject, 6, 2, 1 / 60f);
+		ach.achievementTitleText = Text("AchTitle", window.transform, 0.5f / 6, 0, "", 0.17f);
+		Scaled(ach.achievementTitleText.gameObject, 1 / 6f, 0.5f, 60);
 		ach.achievementTitleText.isOverlay = true;
 
 		var sound = Obj("_Sound");

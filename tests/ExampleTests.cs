@@ -47,7 +47,10 @@ public class ExampleTests
 		Assert.Equal("no object Nobody\n", host.Run("send Nobody Play"));
 		Assert.Equal("no method Fly on __Master\n", host.Run("send __Master Fly"));
 		Assert.Equal("no field MasterScript.speed on __Master\n", host.Run("set __Master MasterScript speed 3"));
-		Assert.StartsWith("scene: menu_scene", host.Do("frames 2", "show"));
+		host.Do("frames 2");
+		Assert.Equal("bad command: set MenuWave MusicWaveDraw col red\n", host.Run("set MenuWave MusicWaveDraw col red"));
+		Assert.Equal("bad command: snap nosuchfolder/x.svg\n", host.Run("snap nosuchfolder/x.svg"));
+		Assert.StartsWith("scene: menu_scene", host.Do("frames 1", "show"));
 	}
 
 	[Fact]

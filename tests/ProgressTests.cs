@@ -112,7 +112,12 @@ public class ProgressTests
 		Assert.True(TitleY(host.Do("show"), title) < 560);
 		var ring = GameObject.Find("AchIcon9(Clone)").transform.Find("Ring");
 		Assert.True(ring.GetComponent<DrawSelf>().isOverlay);
-		Assert.Contains(Color.yellow, ColoursNear(ring.position, 0.2f));
+		Assert.Contains(Color.yellow, ColoursNear(ring.position, 0.3f));
+		// The copy is an icon of 0.6, 2 units left of the window's centre, beside the title.
+		var offset = ring.position - GameObject.Find("AchWindow").transform.position;
+		Assert.Equal((-2f, -0.2f), ((float)System.Math.Round(offset.x, 2), (float)System.Math.Round(offset.y, 2)));
+		var drawn = Engine.LastFrame.Where(d => d.Kind == "gl" && d.Color == Color.yellow && Vector3.Distance(d.Points[0], ring.position) < 0.3f);
+		Assert.All(drawn.SelectMany(d => d.Points), p => Assert.Equal(0.24f, Vector3.Distance(p, ring.position), 3));
 		host.Do("frames 90");
 		Assert.Null(TitleY(host.Do("show"), title));
 		Assert.Null(GameObject.Find("AchIcon9(Clone)"));

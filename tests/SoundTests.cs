@@ -195,9 +195,12 @@ public class SoundTests
 	[Fact]
 	public void RandomEffectsPickTheirClipsAndPitches()
 	{
-		var host = Game.Start();
+		string prefs = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		File.WriteAllText(prefs, "SFXVolume\tfloat\t0.5\n");
+		var host = Game.Start(prefs: prefs);
 		host.Do("frames 2", "set _Sound SoundScript sfx_volume 0.5", "show");
-		Assert.Equal(new[] { "A", "B", "C" }.Select(c => $"sound firework{c} on _Sound volume 0.5 pitch 1"), Played(host, "firework"));
+		// The effects' volume setting is _Sound's own volume; the ding and graze sources keep theirs.
+		Assert.Equal(new[] { "A", "B", "C" }.Select(c => $"sound firework{c} on _Sound volume 0.25 pitch 1"), Played(host, "firework"));
 		Assert.Equal(new[] { "A", "B", "C" }.Select(c => $"sound firework{c} on _Graze volume 0.04 pitch 1"), Played(host, "graze"));
 		Assert.Equal(new[] { "1", "1.1223", "1.2599", "1.3352", "1.4985", "1.6819", "1.8881" }.Select(p => $"sound ting on _Ding volume 0.5 pitch {p}"),
 			Played(host, "ting"));

@@ -119,7 +119,7 @@ namespace UnityEngine
 		void Started(AudioClip c, float v) => Engine.Sounds.Add(new SoundRecord { Clip = c == null ? "none" : c.name, Source = gameObject.name, Volume = v, Pitch = pitch });
 		public void Play() { position = 0; playing = true; Started(clip, volume); }
 		public void Stop() { position = 0; playing = false; }
-		public void PlayOneShot(AudioClip c, float volumeScale) => Started(c, volumeScale);
+		public void PlayOneShot(AudioClip c, float volumeScale) => Started(c, volume * volumeScale);
 		/// <summary>The clips are blank, so what plays is silence.</summary>
 		public void GetOutputData(float[] samples, int channel) => Array.Clear(samples, 0, samples.Length);
 	}
