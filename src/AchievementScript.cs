@@ -189,9 +189,8 @@ public class AchievementScript : MonoBehaviour {
 			}
 		}
 		if (notificationStage == "APPEAR") {
-			// The step is Time.time × 0.06 along this object's up, not the window's. At 100 s that
-			// is 6 units in one frame, so the clamp below usually stops it.
-			achievementWindow.transform.localPosition -= transform.up * Time.time * 0.06f;
+			// The window slides its 4 units in one second along this object's up, not the window's.
+			achievementWindow.transform.localPosition -= transform.up * Time.deltaTime * 4f;
 			if (achievementWindow.transform.localPosition.y < 8.6f-4f) {
 				achievementWindow.transform.localPosition = new Vector3(4.5f, 8.6f-4, 0f);
 			}
@@ -199,7 +198,7 @@ public class AchievementScript : MonoBehaviour {
 				notificationStage = "DISAPPEAR";
 			}
 		} else if (notificationStage == "DISAPPEAR") {
-			achievementWindow.transform.localPosition += transform.up * Time.time * 0.06f;
+			achievementWindow.transform.localPosition += transform.up * Time.deltaTime * 4f;
 			// Past 8.6 the slot frees and the icon copy is destroyed, so the next queued unlock
 			// starts on the following frame.
 			if (achievementWindow.transform.localPosition.y > 8.6f) {

@@ -63,6 +63,7 @@ public class DrawRect : MonoBehaviour {
 			}
 			
 			if (!isBgRect) {
+				mat.SetPass(0);
 				if (!invertCols) {
 					GL.Color(col);
 				} else {

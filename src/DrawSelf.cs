@@ -13,15 +13,16 @@ public class DrawSelf : MonoBehaviour {
 	private int lineStyle;
 	// Use this for initialization
 	void Start () {
-		// Overlays go to overlayDrawSelfs here and again on each level load. Others go to theList,
-		// or to diagramsIcons for diagrams and icons, and need a DrawSelfList on the main camera.
+		// Overlays go to overlayDrawSelfs here, unless a level load already put them there, and
+		// again on each level load. Others go to theList, or to diagramsIcons for diagrams and
+		// icons, and need a DrawSelfList on the main camera.
 		if (!isOverlay) {
 		if (!isDiagramOrIcon) { 
 		Camera.main.gameObject.GetComponent<DrawSelfList>().theList.Add (this);
 		} else {
 		Camera.main.gameObject.GetComponent<DrawSelfList>().diagramsIcons.Add (this);
 		}
-		} else if (Camera.main.gameObject.GetComponent<DrawSelfList>() != null) {
+		} else if (Camera.main.gameObject.GetComponent<DrawSelfList>() != null && !Camera.main.gameObject.GetComponent<DrawSelfList>().overlayDrawSelfs.Contains (this)) {
 			Camera.main.gameObject.GetComponent<DrawSelfList>().overlayDrawSelfs.Add (this);
 		}
 		lineTemplate = GameObject.Find ("_GlobalLineStyles").GetComponent<GlobalLineStyles>();

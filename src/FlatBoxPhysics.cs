@@ -178,14 +178,15 @@ public class FlatBoxPhysics : MonoBehaviour {
         // tested line, hit or not.
         Vector2[] intersectionPoints = new Vector2[lineCount];
         float[] distances = new float[lineCount];
+        GameObject[] hitObjects = new GameObject[lineCount];
         int foundIntersections = 0;
         hitPoint = new FlatRaycastHit();
         if (p1 == p2)
         {
             return false;
         }
-        // Unlike the mesh loop below, boxes are tested without a layer filter, and box hits leave
-        // hitPoint.go unset.
+        // Unlike the mesh loop below, boxes are tested without a layer filter, and a nearest hit on
+        // a box leaves hitPoint.go unset.
         for (int boxIterator = 0; boxIterator < boxes.Count; boxIterator++)//Loop through boxes
         {
             Vector2[] lines = boxes[boxIterator].GetLines();
@@ -194,7 +195,8 @@ public class FlatBoxPhysics : MonoBehaviour {
                 if (!(IsLineBackfacing(lines[lineIterator], lines[lineIterator + 1], p1)))//if it aint backfacing, check for collision
                 {
                     intersectionPoint = LineLineIntersection(lines[lineIterator], lines[lineIterator + 1], p1, p2);
-                    if (LineLineSegmentIntersectionText(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
+                    // A ray on the edge's own line gives NaN, which the segment test alone would pass.
+                    if (!(float.IsNaN(intersectionPoint.x)) && !(float.IsNaN(intersectionPoint.y)) && LineLineSegmentIntersectionText(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
                     {
                         hitSomething = true;
                         intersectionPoints[foundIntersections] = intersectionPoint;
@@ -214,12 +216,12 @@ public class FlatBoxPhysics : MonoBehaviour {
                     if (meshes[meshIterator].doubleSided || !(IsLineBackfacing(lines[lineIterator], lines[lineIterator + 1], p1)))//if it aint backfacing, check for collision
                     {
                         intersectionPoint = LineLineIntersection(lines[lineIterator], lines[lineIterator + 1], p1, p2);
-                        if (LineLineSegmentIntersectionText(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
+                        if (!(float.IsNaN(intersectionPoint.x)) && !(float.IsNaN(intersectionPoint.y)) && LineLineSegmentIntersectionText(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
                         {
                             hitSomething = true;
                             intersectionPoints[foundIntersections] = intersectionPoint;
                             distances[foundIntersections] = Vector2.Distance(intersectionPoint, p1);
-                            hitPoint.go = meshes[meshIterator].gameObject;
+                            hitObjects[foundIntersections] = meshes[meshIterator].gameObject;
                         }
                         foundIntersections++;
                     }
@@ -244,6 +246,7 @@ public class FlatBoxPhysics : MonoBehaviour {
                 }
             }
             hitPoint.point = intersectionPoints[closest];
+            hitPoint.go = hitObjects[closest];
         }
         return hitSomething;
     }

@@ -90,8 +90,8 @@ public class GlobalLineStyles : MonoBehaviour {
 		lineStyles[3] = 		PlayerPrefs.GetInt("LineStyle_3", 3);
 		
 		lineColours[4].r = PlayerPrefs.GetFloat("LineCol_4_R", 1.0f);
-		lineColours[4].g = PlayerPrefs.GetFloat("LineCol_4_G", 1.0f);
-		lineColours[4].b = PlayerPrefs.GetFloat("LineCol_4_B", 0.0f);
+		lineColours[4].g = PlayerPrefs.GetFloat("LineCol_4_G", 0.92f);
+		lineColours[4].b = PlayerPrefs.GetFloat("LineCol_4_B", 0.016f);
 		dashLengths[4] = 	PlayerPrefs.GetFloat("LineDashLength_4", 0.35f);
 		dashSpacings[4] = PlayerPrefs.GetFloat("LineDashSpacing_4", 0.15f);
 		lineWidths[4] = 		PlayerPrefs.GetFloat("LineWidth_4", 0.1f);

@@ -56,6 +56,8 @@ public class Larticle : MonoBehaviour {
 		// Same slow-motion shift applied to the death deadline.
 		life += (Time.deltaTime * (1 - masterScript.timeWarp));
 		if(Time.time > life) {			
+			// The material is hidden and kept across loads, so it goes with the particle.
+			Destroy(mat);
 			Destroy(gameObject);
 		}
 	}

@@ -224,7 +224,7 @@ public class LeapfrogScript : MonoBehaviour{
 				for(int i = 0;i < shineyObjs.Count;i++){
 					Destroy(shineyObjs[i]);
 					shineyObjs.RemoveAt(i);
-					if(i>0)i--;
+					i--;
 				}
 				lineObjs = new List<GameObject>();
 
@@ -928,7 +928,7 @@ public class LeapfrogScript : MonoBehaviour{
 
 			
 			if(particles[i].trail != null){
-				for(int j = 0; j < particles[i].trail.Count - 2;j++){
+				for(int j = 0; j < particles[i].trail.Count - 1;j++){
 					GL.Vertex(particles[i].trail[j]);
 					GL.Vertex(particles[i].trail[j+1]);
 				}//j< trail

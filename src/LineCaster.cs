@@ -68,6 +68,8 @@ public class LineCaster : MonoBehaviour {
 	void MakeMeshFromViewList(List<Vector2> listy){
 
 		Mesh mesh = transform.GetComponent<MeshFilter>().mesh;
+		// The last frame's mesh is replaced below, so it is freed here.
+		Destroy(mesh);
 		mesh = new Mesh();
 		// For 120 points there are 120 triangles and 360 vertices. Vertices are not shared, so
 		// index k simply points at vertex k.

@@ -142,9 +142,8 @@ public class MasterScript : MonoBehaviour {
 			if(survivalLevel-1 > recordLevelsS1){
 				recordLevelsS1 = survivalLevel-1;
 			}
-			// The fewest-deaths record only counts once every level has been cleared in this speed
-			// class.
-			if(recordLevelsS1 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS1){
+			// The fewest-deaths record only counts for a run that cleared every level.
+			if(survivalLevel-1 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS1){
 				recordDeathsS1 = survivalTotalDeaths;
 			}
 			break;
@@ -152,7 +151,7 @@ public class MasterScript : MonoBehaviour {
 			if(survivalLevel-1 > recordLevelsS2){
 				recordLevelsS2 = survivalLevel-1;
 			}
-			if(recordLevelsS2 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS2){
+			if(survivalLevel-1 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS2){
 				recordDeathsS2 = survivalTotalDeaths;
 			}
 			break;
@@ -160,7 +159,7 @@ public class MasterScript : MonoBehaviour {
 			if(survivalLevel-1 > recordLevelsS3){
 				recordLevelsS3 = survivalLevel-1;
 			}
-			if(recordLevelsS3 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS3){
+			if(survivalLevel-1 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS3){
 				recordDeathsS3 = survivalTotalDeaths;
 			}
 			break;
@@ -168,7 +167,7 @@ public class MasterScript : MonoBehaviour {
 			if(survivalLevel-1 > recordLevelsS4){
 				recordLevelsS4 = survivalLevel-1;
 			}
-			if(recordLevelsS4 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS4){
+			if(survivalLevel-1 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS4){
 				recordDeathsS4 = survivalTotalDeaths;
 			}
 			break;
@@ -176,7 +175,7 @@ public class MasterScript : MonoBehaviour {
 			if(survivalLevel-1 > recordLevelsS5){
 				recordLevelsS5 = survivalLevel-1;
 			}
-			if(recordLevelsS5 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS5){
+			if(survivalLevel-1 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS5){
 				recordDeathsS5 = survivalTotalDeaths;
 			}
 			break;
@@ -184,7 +183,7 @@ public class MasterScript : MonoBehaviour {
 			if(survivalLevel-1 > recordLevelsS6){
 				recordLevelsS6 = survivalLevel-1;
 			}
-			if(recordLevelsS6 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS6){
+			if(survivalLevel-1 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS6){
 				recordDeathsS6 = survivalTotalDeaths;
 			}
 			break;
@@ -192,7 +191,7 @@ public class MasterScript : MonoBehaviour {
 			if(survivalLevel-1 > recordLevelsS7){
 				recordLevelsS7 = survivalLevel-1;
 			}
-			if(recordLevelsS7 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS7){
+			if(survivalLevel-1 >= progressScript.levels.Length && survivalTotalDeaths < recordDeathsS7){
 				recordDeathsS7 = survivalTotalDeaths;
 			}
 			break;

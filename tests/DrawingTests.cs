@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -42,8 +43,11 @@ public class DrawingTests
 		Assert.Equal(new Color(0.95f, 0.95f, 0.85f, 0.35f), Drawn.Gl[0].Color);
 		Assert.All(Drawn.Near(-1, 4, 0.6f), p => Assert.Equal(new Color(1, 0, 1), p.Color));
 
+		var mats = Drawn.List.larticles.Select(l => (Material)typeof(Larticle).GetField("mat", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(l)).ToList();
+		Assert.All(mats, m => Assert.True(m));
 		h.Do("frames 120");
-		Assert.Empty(Drawn.List.larticles); // the firework's particles died and were dropped
+		Assert.Empty(Drawn.List.larticles); // the firework's particles died and were dropped, their materials with them
+		Assert.All(mats, m => Assert.False(m));
 		h.Do("set __Master MasterScript wtf true", "frames 2");
 		Assert.Equal(CameraClearFlags.Nothing, Camera.main.clearFlags);
 		Assert.Equal(0.1f, Drawn.Gl[0].Color.a);

@@ -192,7 +192,8 @@ public class LeapfrogTests
 		Assert.Null(GameObject.Find("Shiney(Clone)"));
 		Assert.Empty(Lf.shineyObjs);
 		host.Do("frames 3");
-		Assert.True(Gl(c => c != Color.white && c.r >= 0.5f && c.g >= 0.5f && c.b >= 0.5f) > 10);
+		// 20 flashy trails of 4 points, each drawn whole: 3 lines each.
+		Assert.Equal(60, Gl(c => c != Color.white && c.r >= 0.5f && c.g >= 0.5f && c.b >= 0.5f));
 		Until("swap");
 		int points = 50 + (int)Mathf.Round((X("FrogA") - from) / 4);
 		Assert.Contains($"\"SCORE: {points}\"", host.Do("frames 200", "show"));
@@ -220,10 +221,17 @@ public class LeapfrogTests
 	{
 		Begin();
 		Until("GAMEOVER");
+		for (int k = 0; k < 400 && Lf.shineyObjs.Count < 3; k++) host.Do($"move FrogA {60 + 4.5f * k} 2 0", "frames 1");
 		host.Click(400, 300);
 		Assert.Equal("TITLE", Lf.gameState);
 		Assert.Empty(Lf.lineObjs);
 		Assert.Contains("\"CLICK TO START\"", host.Do("show"));
+		// A new game clears every pickup the last one left.
+		var old = Lf.shineyObjs.ToList();
+		Assert.Equal(3, old.Count);
+		host.Click(400, 300);
+		Assert.All(old, s => Assert.True(s == null));
+		Assert.Single(Lf.shineyObjs);
 		string s = host.Do("press escape", "frames 1", "release escape", "frames 1", "show");
 		Assert.Contains("scene: resetScene", s);
 		Assert.Contains("\"CLICK TO START\"", s);

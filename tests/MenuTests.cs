@@ -235,9 +235,9 @@ public class MenuTests
 		Assert.Contains("=== SURVIVAL OVER ===", host.Do("frames 1", "show"));
 	}
 
-	/// <summary>A survival run's records go to its speed class alone, a better old record stays, and the fewest deaths count only once every level is cleared.</summary>
+	/// <summary>A survival run's records go to its speed class alone, a better old record stays, and the fewest deaths count only for a run that clears every level.</summary>
 	[Theory]
-	[InlineData(1, 1, -1)] [InlineData(2, 1, -1)] [InlineData(3, 1, -1)] [InlineData(4, 1, 5)]
+	[InlineData(1, 1, -1)] [InlineData(2, 1, -1)] [InlineData(3, 1, -1)] [InlineData(4, 1, 24)]
 	[InlineData(5, 1, -1)] [InlineData(6, 1, -1)] [InlineData(7, 1, -1)] [InlineData(4, 24, 5)]
 	public void SurvivalRecordsAreKeptPerSpeedClass(int cls, int cleared, int oldRecord)
 	{

@@ -84,6 +84,10 @@ public class PhysicsTests
         Assert.True(Fb.PointToPointRaycast(new Vector2(-2.5f, 0), new Vector2(-2.5f, 8), out hit, 0));
         Assert.Equal(new Vector3(-2.5f, 2.5f), hit.point);
         Assert.Equal("WallMesh", hit.go.name);
+        // From above, WallTop's box is nearer than the mesh: the mesh is not named.
+        Assert.True(Fb.PointToPointRaycast(new Vector2(-2.5f, 8), new Vector2(-2.5f, 0), out hit, 0));
+        Assert.Equal(new Vector3(-2.5f, 6.25f), hit.point);
+        Assert.Null(hit.go);
         var all = Fb.PointToPointRaycastAll(new Vector2(0, 2.5f), new Vector2(-5, 2.5f));
         Assert.Equal(new[] { -1.5f, -2.5f, -3.5f }, all.Select(x => x.point.x));
         Assert.All(all, x => Assert.Equal("WallMesh", x.go.name));
@@ -109,7 +113,8 @@ public class PhysicsTests
         Assert.Single(Fb.PointToPointRaycastAll(below, above));
         GameObject.Find("WallTop").layer = 1;
         Assert.True(Fb.PointToPointRaycast(new Vector2(3, 4), new Vector2(3, 7), out hit, 0));
-        // Along a box's edge line and parallel beside it: no crossing.
+        // Along a box's edge line, parallel beside it, and along a slanted mesh edge's line (the mesh is on layer 1 now): no crossing.
+        Assert.False(Fb.PointToPointRaycast(new Vector2(-6, 0), new Vector2(-5, 1), out hit, 1));
         Assert.False(Fb.PointToPointRaycast(new Vector2(-20, 5.75f), new Vector2(-10, 5.75f), out hit, 0));
         Assert.False(Fb.PointToPointRaycast(new Vector2(-8, 5.5f), new Vector2(8, 5.5f), out hit, 0));
     }
@@ -160,6 +165,8 @@ public class PhysicsTests
         Assert.Contains(mesh.vertices, v => v.magnitude > 2.95f);
         Assert.True(Quaternion.Angle(Quaternion.identity, sight.rotation) < 0.01f);
         Assert.Equal(119, Engine.LastFrame.Count(p => p.Kind == "debug"));
+        h.Do("frames 1");
+        Assert.True(mesh == null); // the last frame's mesh is freed
         Assert.Empty(Engine.Errors);
     }
 }

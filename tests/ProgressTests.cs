@@ -118,7 +118,7 @@ public class ProgressTests
 		Assert.Equal((-2f, -0.2f), ((float)System.Math.Round(offset.x, 2), (float)System.Math.Round(offset.y, 2)));
 		var drawn = Engine.LastFrame.Where(d => d.Kind == "gl" && d.Color == Color.yellow && Vector3.Distance(d.Points[0], ring.position) < 0.3f);
 		Assert.All(drawn.SelectMany(d => d.Points), p => Assert.Equal(0.24f, Vector3.Distance(p, ring.position), 3));
-		host.Do("frames 90");
+		host.Do("frames 100");
 		Assert.Null(TitleY(host.Do("show"), title));
 		Assert.Null(GameObject.Find("AchIcon9(Clone)"));
 		host.Quit();
