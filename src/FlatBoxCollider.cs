@@ -43,11 +43,11 @@ public class FlatBoxCollider : MonoBehaviour
 	/// </summary>
 	public FlatBoxCollider[] FullOverlapTest(int layerMask)
 	{
-		List<FlatBoxCollider[]> proper = new List<FlatBoxCollider[]>();
+		List<FlatBoxCollider[]> overlapLists = new List<FlatBoxCollider[]>();
 		
 		for (int i = 0; i < fbColliders.Length; i++)
 		{
-			proper.Add(FBPhysics.OverlapTest(fbColliders[i], layerMask));
+			overlapLists.Add(FBPhysics.OverlapTest(fbColliders[i], layerMask));
 		}
 		
 		List<FlatBoxCollider> done = new List<FlatBoxCollider>();
@@ -55,7 +55,7 @@ public class FlatBoxCollider : MonoBehaviour
 		//make new list of all colliders. just check for new things not old things
 		for(int i = 0; i < fbColliders.Length; i++)
 		{
-			for (int j = 0; j < proper[i].Length; j++)
+			for (int j = 0; j < overlapLists[i].Length; j++)
 			{
 				bool foundIt = false;
 				
@@ -63,7 +63,7 @@ public class FlatBoxCollider : MonoBehaviour
 				// count.
 				for (int k = 0; k < done.Count; k++)
 				{
-					if (proper[i][j] == done[k])
+					if (overlapLists[i][j] == done[k])
 					{
 						foundIt = true;
 					}
@@ -71,20 +71,20 @@ public class FlatBoxCollider : MonoBehaviour
 				
 				if (!foundIt)
 				{
-					done.Add(proper[i][j]);
+					done.Add(overlapLists[i][j]);
 				}
 			}
 		}
 		
 		//convert the list to an array
-		FlatBoxCollider[] moreProper = new FlatBoxCollider[done.Count];
+		FlatBoxCollider[] allOverlaps = new FlatBoxCollider[done.Count];
 		for (int i = 0; i < done.Count; i++)
 		{
-			moreProper[i] = done[i];
+			allOverlaps[i] = done[i];
 		}
 		
 		//done :)
-		return moreProper;
+		return allOverlaps;
 	}
 	
 	
@@ -140,103 +140,103 @@ public class FlatBoxCollider : MonoBehaviour
 		//might not need to be so complicated, but safety!
 		//most complicated method for getting the smallest and biggest
 		
-		float lowest;
-		float highest;
+		float minX;
+		float maxX;
 		
-		float bottest;
-		float toppest;
+		float maxY;
+		float minY;
 		
 		{
 		Vector3 t1 = transform.TransformPoint(new Vector3(left, bottom, 0));
-		lowest = t1.x;
+		minX = t1.x;
 		Vector3 t2 = transform.TransformPoint(new Vector3(left, top, 0));
-		if (t2.x < lowest)
+		if (t2.x < minX)
 		{
-			lowest = transform.TransformPoint(new Vector3(left, top, 0)).x;
+			minX = transform.TransformPoint(new Vector3(left, top, 0)).x;
 		}
 		
 		Vector3 t3 = transform.TransformPoint(new Vector3(right, top, 0));
-		if (t3.x < lowest)
+		if (t3.x < minX)
 		{
-			lowest = transform.TransformPoint(new Vector3(right, top, 0)).x;
+			minX = transform.TransformPoint(new Vector3(right, top, 0)).x;
 		}
 		
 		Vector3 t4 = transform.TransformPoint(new Vector3(right, bottom, 0));
-		if (t4.x < lowest)
+		if (t4.x < minX)
 		{
-			lowest = transform.TransformPoint(new Vector3(right, bottom, 0)).x;
+			minX = transform.TransformPoint(new Vector3(right, bottom, 0)).x;
 		}
 		
 		
 		Vector3 t5 = transform.TransformPoint(new Vector3(left, bottom, 0));
-		highest = t5.x;
+		maxX = t5.x;
 		Vector3 t6 = transform.TransformPoint(new Vector3(left, top, 0));
-		if (t6.x > highest)
+		if (t6.x > maxX)
 		{
-			highest = transform.TransformPoint(new Vector3(left, top, 0)).x;
+			maxX = transform.TransformPoint(new Vector3(left, top, 0)).x;
 		}
 		
 		Vector3 t7 = transform.TransformPoint(new Vector3(right, top, 0));
-		if (t7.x > highest)
+		if (t7.x > maxX)
 		{
-			highest = transform.TransformPoint(new Vector3(right, top, 0)).x;
+			maxX = transform.TransformPoint(new Vector3(right, top, 0)).x;
 		}
 		
 		Vector3 t8 = transform.TransformPoint(new Vector3(right, bottom, 0));
-		if (t8.x > highest)
+		if (t8.x > maxX)
 		{
-			highest = transform.TransformPoint(new Vector3(right, bottom, 0)).x;
+			maxX = transform.TransformPoint(new Vector3(right, bottom, 0)).x;
 		}
 		
 		
 		Vector3 t9 = transform.TransformPoint(new Vector3(left, bottom, 0));
-		bottest = t9.y;
+		maxY = t9.y;
 		
 		Vector3 t10 = transform.TransformPoint(new Vector3(left, top, 0));
-		// Despite the name, bottest keeps the largest y, so index 2 is the top edge.
-		if (t10.y > bottest)
+		// maxY keeps the largest y, so index 2 is the top edge.
+		if (t10.y > maxY)
 		{
-			bottest = transform.TransformPoint(new Vector3(left, top, 0)).y;
+			maxY = transform.TransformPoint(new Vector3(left, top, 0)).y;
 		}
 		
 		Vector3 t11 = transform.TransformPoint(new Vector3(right, top, 0));
-		if (t11.y > bottest)
+		if (t11.y > maxY)
 		{
-			bottest = transform.TransformPoint(new Vector3(right, top, 0)).y;
+			maxY = transform.TransformPoint(new Vector3(right, top, 0)).y;
 		}
 		
 		Vector3 t12 = transform.TransformPoint(new Vector3(right, bottom, 0));
-		if (t12.y > bottest)
+		if (t12.y > maxY)
 		{
-			bottest = transform.TransformPoint(new Vector3(right, bottom, 0)).y;
+			maxY = transform.TransformPoint(new Vector3(right, bottom, 0)).y;
 		}
 		
 		
 		Vector3 t13 = transform.TransformPoint(new Vector3(left, bottom, 0));
-		toppest = t13.y;
+		minY = t13.y;
 		
 		Vector3 t14 = transform.TransformPoint(new Vector3(left, top, 0));
-		// toppest keeps the smallest y, so index 3 is the bottom edge; e.g. corners at y -1 and 2
+		// minY keeps the smallest y, so index 3 is the bottom edge; e.g. corners at y -1 and 2
 		// give z 2 and w -1.
-		if (t14.y < toppest)
+		if (t14.y < minY)
 		{
-			toppest = transform.TransformPoint(new Vector3(left, top, 0)).y;
+			minY = transform.TransformPoint(new Vector3(left, top, 0)).y;
 		}
 		
 		Vector3 t15 = transform.TransformPoint(new Vector3(right, top, 0));
-		if (t15.y < toppest)
+		if (t15.y < minY)
 		{
-			toppest = transform.TransformPoint(new Vector3(right, top, 0)).y;
+			minY = transform.TransformPoint(new Vector3(right, top, 0)).y;
 		}
 		
 		Vector3 t16 = transform.TransformPoint(new Vector3(right, bottom, 0));
-		if (t16.y < toppest)
+		if (t16.y < minY)
 		{
-			toppest = transform.TransformPoint(new Vector3(right, bottom, 0)).y;
+			minY = transform.TransformPoint(new Vector3(right, bottom, 0)).y;
 		}
 		}
 		
-		return new Vector4(lowest, highest, bottest, toppest);
+		return new Vector4(minX, maxX, maxY, minY);
 		//0 = left
 		//1 = right
 		//2 = top
