@@ -569,12 +569,12 @@ public class LeapfrogScript : MonoBehaviour{
 
 			//spiked
 			if(deathtype == "pointy"){
-				Vector3 frogApos = currentFrog.transform.position;
-				Quaternion frogArot = currentFrog.transform.rotation;
+				Vector3 frogPos = currentFrog.transform.position;
+				Quaternion frogRot = currentFrog.transform.rotation;
 				currentFrog.transform.position = new Vector3(currentFrog.transform.position.x,2,0);
 				currentFrog.transform.eulerAngles = new Vector3(0,90.0f,0);
-				currentFrog.transform.position = Vector3.Lerp(frogApos,currentFrog.transform.position,1.0f*Time.deltaTime);
-				currentFrog.transform.rotation = Quaternion.Slerp(frogArot,currentFrog.transform.rotation,10.0f*Time.deltaTime);
+				currentFrog.transform.position = Vector3.Lerp(frogPos,currentFrog.transform.position,1.0f*Time.deltaTime);
+				currentFrog.transform.rotation = Quaternion.Slerp(frogRot,currentFrog.transform.rotation,10.0f*Time.deltaTime);
 			}
 
 
@@ -639,14 +639,14 @@ public class LeapfrogScript : MonoBehaviour{
 		if(gameState != "TITLE"){
 			
 			//find leftmost frog
-			float rightFrogX = frogA.transform.position.x;
-			if(frogB.transform.position.x < rightFrogX){
-				rightFrogX = frogB.transform.position.x;
+			float leftFrogX = frogA.transform.position.x;
+			if(frogB.transform.position.x < leftFrogX){
+				leftFrogX = frogB.transform.position.x;
 			}//leftmost
 			
 			//cull off lineObjs
 			for(int i = 0; i < lineObjs.Count; i++){
-				if(lineObjs[i].transform.position.x < rightFrogX - 50){
+				if(lineObjs[i].transform.position.x < leftFrogX - 50){
 					Destroy(lineObjs[i]);
 					lineObjs.RemoveAt(i);
 				}
@@ -655,7 +655,7 @@ public class LeapfrogScript : MonoBehaviour{
 			
 			//cull off shineys
 			for(int i = 0; i < shineyObjs.Count; i++){
-				if(shineyObjs[i].transform.position.x < rightFrogX - 50){
+				if(shineyObjs[i].transform.position.x < leftFrogX - 50){
 					Destroy(shineyObjs[i]);
 					shineyObjs.RemoveAt(i);
 				}
@@ -664,13 +664,13 @@ public class LeapfrogScript : MonoBehaviour{
 
 
 			//find rightmost frog
-			float leftFrogX = frogA.transform.position.x;
-			if(frogB.transform.position.x > leftFrogX){
-				leftFrogX = frogB.transform.position.x;
+			float rightFrogX = frogA.transform.position.x;
+			if(frogB.transform.position.x > rightFrogX){
+				rightFrogX = frogB.transform.position.x;
 			}//rightmost
 			
 			///place new lineObjs
-			if(leftFrogX+50 -  lineObjs[lineObjs.Count-1].transform.position.x > 3 ){
+			if(rightFrogX+50 -  lineObjs[lineObjs.Count-1].transform.position.x > 3 ){
 				
 				int newL = -1;
 				float pr = Random.Range(0.0f,100.0f);
@@ -696,13 +696,13 @@ public class LeapfrogScript : MonoBehaviour{
 				}//score
 				if(newL != -1){
 					lineObjs.Add((GameObject)Instantiate(linePrefabs[ newL ]));
-					lineObjs[lineObjs.Count-1].transform.position = new Vector3(leftFrogX+50 +Random.Range(-1.0f,1.0f),0,0);
+					lineObjs[lineObjs.Count-1].transform.position = new Vector3(rightFrogX+50 +Random.Range(-1.0f,1.0f),0,0);
 				}
 				
 				//add shiney
 				if(Random.Range(0,100) > 94){
 					GameObject shinTemp = (GameObject)Instantiate(shineyPrefab);
-					shinTemp.transform.position = new Vector3(leftFrogX + 50 +Random.Range(-1.0f,1.0f),Random.Range(6.0f,14.0f),0.0f);
+					shinTemp.transform.position = new Vector3(rightFrogX + 50 +Random.Range(-1.0f,1.0f),Random.Range(6.0f,14.0f),0.0f);
 					shineyObjs.Add(shinTemp);
 				}
 				
