@@ -118,7 +118,7 @@ public class FlatBoxPhysics : MonoBehaviour {
     /// True when intersectionPoint lies inside the bounding ranges of both segments, and the
     /// segments are not both on one horizontal or vertical line.
     /// </summary>
-    private bool LineLineSegmentIntersectionText(Vector2 p1, Vector2 p2, Vector2 p3, Vector2 p4, Vector2 intersectionPoint)
+    private bool LineLineSegmentIntersectionTest(Vector2 p1, Vector2 p2, Vector2 p3, Vector2 p4, Vector2 intersectionPoint)
     {
         bool doesIntersect = true;
         if (p1.y == p2.y && p2.y == p3.y && p2.y == p3.y && p3.y == p4.y)
@@ -196,7 +196,7 @@ public class FlatBoxPhysics : MonoBehaviour {
                 {
                     intersectionPoint = LineLineIntersection(lines[lineIterator], lines[lineIterator + 1], p1, p2);
                     // A ray on the edge's own line gives NaN, which the segment test alone would pass.
-                    if (!(float.IsNaN(intersectionPoint.x)) && !(float.IsNaN(intersectionPoint.y)) && LineLineSegmentIntersectionText(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
+                    if (!(float.IsNaN(intersectionPoint.x)) && !(float.IsNaN(intersectionPoint.y)) && LineLineSegmentIntersectionTest(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
                     {
                         hitSomething = true;
                         intersectionPoints[foundIntersections] = intersectionPoint;
@@ -216,7 +216,7 @@ public class FlatBoxPhysics : MonoBehaviour {
                     if (meshes[meshIterator].doubleSided || !(IsLineBackfacing(lines[lineIterator], lines[lineIterator + 1], p1)))//if it aint backfacing, check for collision
                     {
                         intersectionPoint = LineLineIntersection(lines[lineIterator], lines[lineIterator + 1], p1, p2);
-                        if (!(float.IsNaN(intersectionPoint.x)) && !(float.IsNaN(intersectionPoint.y)) && LineLineSegmentIntersectionText(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
+                        if (!(float.IsNaN(intersectionPoint.x)) && !(float.IsNaN(intersectionPoint.y)) && LineLineSegmentIntersectionTest(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
                         {
                             hitSomething = true;
                             intersectionPoints[foundIntersections] = intersectionPoint;
@@ -279,7 +279,7 @@ public class FlatBoxPhysics : MonoBehaviour {
                     intersectionPoint = LineLineIntersection(lines[lineIterator], lines[lineIterator + 1], p1, p2);
                     // Parallel lines give NaN from LineLineIntersection; NaN fails every
                     // comparison, so the segment test alone would not reject it.
-                    if (!(float.IsNaN(intersectionPoint.x)) && !(float.IsNaN(intersectionPoint.y)) && LineLineSegmentIntersectionText(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
+                    if (!(float.IsNaN(intersectionPoint.x)) && !(float.IsNaN(intersectionPoint.y)) && LineLineSegmentIntersectionTest(lines[lineIterator], lines[lineIterator + 1], p1, p2, intersectionPoint))
                     {
                         hitCount++;
                         hitSomething[foundIntersections] = true;

@@ -98,10 +98,10 @@ public class FlatMesh : MonoBehaviour {
         {
             for (int i = 0; i < points.Length - 1; i++)
             {
-                Vector3 xPoint = transform.TransformPoint(points[i]);
-                Vector3 yPoint = transform.TransformPoint(points[i + 1]);
-                lines[i * 2] = new Vector2(xPoint.x, xPoint.y);
-                lines[i * 2 + 1] = new Vector2(yPoint.x, yPoint.y);
+                Vector3 pA = transform.TransformPoint(points[i]);
+                Vector3 pB = transform.TransformPoint(points[i + 1]);
+                lines[i * 2] = new Vector2(pA.x, pA.y);
+                lines[i * 2 + 1] = new Vector2(pB.x, pB.y);
             }
         }
         return lines;

@@ -24,20 +24,19 @@ public class LineCaster : MonoBehaviour {
 		// 120 rays turned 3 degrees apart cover 360 degrees, so the transform ends each frame
 		// facing the way it started.
 		for(int i = 0; i < 120; i++){
-			Vector3 pOne = transform.position;
-			Vector2 theSpot = new Vector2 (pOne.x, transform.position.y);
+			Vector2 theSpot = new Vector2 (transform.position.x, transform.position.y);
 			Vector3 dirVect = transform.up;
-			Vector2 dirRect = new Vector2(dirVect.x + Random.Range(.01f, -.01f), dirVect.y + Random.Range(.01f, -.01f));
+			Vector2 rayDir = new Vector2(dirVect.x + Random.Range(.01f, -.01f), dirVect.y + Random.Range(.01f, -.01f));
 			FlatRaycastHit hit = new FlatRaycastHit();
 
 			// Rays reach 3 units. On a miss the end point is placed at full range along the
 			// jittered direction.
-			if (fbPhysics.Raycast2D(theSpot, dirRect, out hit, 3, 0)) {
+			if (fbPhysics.Raycast2D(theSpot, rayDir, out hit, 3, 0)) {
 				theVectors.Add(hit.point);
 				amHitting.Add (true);
 			}
 			else{
-				theVectors.Add(new Vector2(theSpot.x + dirRect.x * 3f, theSpot.y + dirRect.y * 3f));
+				theVectors.Add(new Vector2(theSpot.x + rayDir.x * 3f, theSpot.y + rayDir.y * 3f));
 				amHitting.Add(false);
 			}
 			transform.Rotate(0,0,3);
@@ -86,11 +85,11 @@ public class LineCaster : MonoBehaviour {
 			tris[j+1]=(i-1)*3+1;
 			tris[j+2]=(i-1)*3+2;
 
-			Vector3 pushVars = transform.InverseTransformPoint(listy[i]);
-			Vector3 pushVarsOld = transform.InverseTransformPoint(listy[i-1]);
+			Vector3 point = transform.InverseTransformPoint(listy[i]);
+			Vector3 prevPoint = transform.InverseTransformPoint(listy[i-1]);
 			
-			vs[j] = pushVars;
-			vs[j+1] = pushVarsOld;
+			vs[j] = point;
+			vs[j+1] = prevPoint;
 			vs[j+1].z = 0;
 			vs[j+2] = Vector3.zero;
 			vs[j+2].z = 0;
@@ -101,9 +100,9 @@ public class LineCaster : MonoBehaviour {
 			
 			// The UV is the local position scaled by 0.08 and shifted by 0.5. For example, the
 			// origin maps to (0.5, 0.5) and a point 3 units along x maps to (0.74, 0.5).
-			vts[j]= (Vector2)vs[j]*0.08f;
-			vts[j+1]= (Vector2)vs[j+1]*0.08f;
-			vts[j+2]= (Vector2)vs[j+2]*0.08f;
+			vts[j]= vs[j]*0.08f;
+			vts[j+1]= vs[j+1]*0.08f;
+			vts[j+2]= vs[j+2]*0.08f;
 
 			vts[j] += half;
 			vts[j+1] += half;
@@ -114,11 +113,11 @@ public class LineCaster : MonoBehaviour {
 		tris[j+1]=(listy.Count-1)*3+1;
 		tris[j+2]=(listy.Count-1)*3+2;
 		
-		Vector3 pushVars2 = transform.InverseTransformPoint(listy[0]);
-		Vector3 pushVarsOld2 = transform.InverseTransformPoint(listy[listy.Count-1]);
+		Vector3 firstPoint = transform.InverseTransformPoint(listy[0]);
+		Vector3 lastPoint = transform.InverseTransformPoint(listy[listy.Count-1]);
 		
-		vs[j] = pushVars2;
-		vs[j+1] = pushVarsOld2;
+		vs[j] = firstPoint;
+		vs[j+1] = lastPoint;
 		vs[j+1].z = 0;
 		vs[j+2] = Vector3.zero;
 		vs[j+2].z = 0;
@@ -127,9 +126,9 @@ public class LineCaster : MonoBehaviour {
 		vns[j+1] = -Vector3.forward;
 		vns[j+2] = -Vector3.forward;
 		
-		vts[j]= (Vector2)vs[j]*0.08f;
-		vts[j+1]= (Vector2)vs[j+1]*0.08f;
-		vts[j+2]= (Vector2)vs[j+2]*0.08f;
+		vts[j]= vs[j]*0.08f;
+		vts[j+1]= vs[j+1]*0.08f;
+		vts[j+2]= vs[j+2]*0.08f;
 		
 		vts[j] += half;
 		vts[j+1] += half;
@@ -139,7 +138,7 @@ public class LineCaster : MonoBehaviour {
 		mesh.uv=vts;
 		mesh.normals=vns;
 		mesh.triangles=tris;
-		MeshFilter rn = transform.GetComponent<MeshFilter>();
-		rn.mesh = mesh;
+		MeshFilter meshFilter = transform.GetComponent<MeshFilter>();
+		meshFilter.mesh = mesh;
 	}
 }
