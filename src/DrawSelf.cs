@@ -91,7 +91,7 @@ public class DrawSelf : MonoBehaviour {
 		Vector3 d = p2 - p1;
 		Vector3 normSideways = Vector3.Cross(d.normalized, Vector3.forward);
 		normSideways.Normalize();
-		float heck = Vector3.Distance (p1, p2);
+		float lineLength = Vector3.Distance (p1, p2);
 		bool on;
 		d.Normalize();
 		switch (lineStyle) {
@@ -112,7 +112,7 @@ public class DrawSelf : MonoBehaviour {
 				// dashSpacing steps both dashes and gaps, and every other step draws. With 0.05
 				// and 0.05 a 1-unit line gets 10 dashes. The last dash may run past p2, and
 				// dashSpacing must be above 0 or the loop never ends.
-				for (float count = 0f; count < heck; count+=dashSpacing) {
+				for (float count = 0f; count < lineLength; count+=dashSpacing) {
 					on = !on;
 					if (on) {
 					GL.Vertex(p1 + d*count);
@@ -122,7 +122,7 @@ public class DrawSelf : MonoBehaviour {
 				break;
 			case 3: // Thick dash only
 				on = false;
-				for (float count = 0f; count < heck; count+=dashSpacing) {
+				for (float count = 0f; count < lineLength; count+=dashSpacing) {
 					on = !on;
 					if (on) {
 					// Each dash is one diagonal running from the upper edge to the lower edge.
@@ -133,7 +133,7 @@ public class DrawSelf : MonoBehaviour {
 				break;
 			case 4: // thick cross-dash
 				on = false;
-				for (float count = 0f; count < heck; count+=dashSpacing) {
+				for (float count = 0f; count < lineLength; count+=dashSpacing) {
 					on = !on;
 					if (on) {
 					// Two crossing diagonals per dash form an X.
@@ -150,7 +150,7 @@ public class DrawSelf : MonoBehaviour {
 				GL.Vertex(p1 - normSideways*lineWidth);
 				GL.Vertex(p2 - normSideways*lineWidth);
 				on = false;
-				for (float count = 0f; count < heck; count+=dashSpacing) {
+				for (float count = 0f; count < lineLength; count+=dashSpacing) {
 					on = !on;
 					if (on) {
 					GL.Vertex(p1 + d*count + normSideways*lineWidth);
@@ -166,7 +166,7 @@ public class DrawSelf : MonoBehaviour {
 				GL.Vertex(p1 - normSideways*lineWidth);
 				GL.Vertex(p2 - normSideways*lineWidth);
 				on = false;
-				for (float count = 0f; count < heck; count+=dashSpacing) {
+				for (float count = 0f; count < lineLength; count+=dashSpacing) {
 					on = !on;
 					if (on) {
 					// Bars are perpendicular ticks 2 × lineWidth long; dashLength plays no part
@@ -179,7 +179,7 @@ public class DrawSelf : MonoBehaviour {
 			case 7: // Box outline dash
 				// There is no on/off toggle: every dashSpacing step draws a diamond reaching
 				// lineWidth from the centre point in each direction.
-				for (float count = 0f; count < heck; count+=dashSpacing) {
+				for (float count = 0f; count < lineLength; count+=dashSpacing) {
 					GL.Vertex(p1 + d*count - d * lineWidth);
 					GL.Vertex(p1 + d*count + normSideways*lineWidth);
 					GL.Vertex(p1 + d*count + normSideways*lineWidth);
@@ -195,7 +195,7 @@ public class DrawSelf : MonoBehaviour {
 				GL.Vertex(p2 + normSideways*lineWidth);
 				GL.Vertex(p1 - normSideways*lineWidth);
 				GL.Vertex(p2 - normSideways*lineWidth);
-				for (float count = 0f; count < heck; count+=dashSpacing) {
+				for (float count = 0f; count < lineLength; count+=dashSpacing) {
 					GL.Vertex(p1 + d*count - d * lineWidth);
 					GL.Vertex(p1 + d*count + normSideways*lineWidth);
 					GL.Vertex(p1 + d*count + normSideways*lineWidth);

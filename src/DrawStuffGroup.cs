@@ -7,7 +7,7 @@ public class DrawStuffGroup : MonoBehaviour
 {
 	public bool draw = true;
 	
-	private bool delme = true;
+	private bool lastDraw = true;
 	
 	void Start()
 	{
@@ -18,12 +18,12 @@ public class DrawStuffGroup : MonoBehaviour
 	void Update()
 	{
 		// Only acts when draw changes, so it is one tree walk per change, not per frame.
-		if (delme != draw)
+		if (lastDraw != draw)
 		{
 			SetDrawable(draw);
 		}
 		
-		delme = draw;
+		lastDraw = draw;
 	}
 	
 	//TOGGLE VISIBYL

@@ -146,8 +146,8 @@ public class LineTrail : MonoBehaviour {
 			for (int i = 0; i < trail.Count-1; i ++) {
 				// Older points have lower indices and lean toward colEnd. For example, with 10
 				// points, segment 0 is pure colEnd and segment 9 is 90% col.
-				float colorThing = (float)i / (float)trail.Count;
-				Color theCol = col * colorThing + colEnd * (colorThing * -1 + 1);
+				float blend = (float)i / trail.Count;
+				Color theCol = col * blend + colEnd * (blend * -1 + 1);
 				if(invertCols){
 					theCol = new Color(1- theCol.r, 1- theCol.g, 1- theCol.b, theCol.a);
 				}

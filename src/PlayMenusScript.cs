@@ -74,7 +74,7 @@ public class PlayMenusScript : MonoBehaviour {
 		}
 	}
 	
-	bool tutorialAvailables;
+	bool tutorialAvailable;
 	bool tutorialActive;
 	
 	public bool suggestSpeedChange;
@@ -116,7 +116,7 @@ public class PlayMenusScript : MonoBehaviour {
 			{
 				if( masterScript.noTutorial == false )
 				{
-					tutorialAvailables = true;
+					tutorialAvailable = true;
 				}
 			}
 		}else
@@ -260,7 +260,7 @@ public class PlayMenusScript : MonoBehaviour {
 			// The tutorial object is created once and placed at the score panel's parent, position
 			// and rotation. Clearing startupText stops the panel text from drawing over it. With
 			// no prefab, the startup message asset's text is shown instead; Start only sets
-			// tutorialAvailables when the prefab or that message is assigned.
+			// tutorialAvailable when the prefab or that message is assigned.
 			if( tutorialPrefab != null && tutorialObj == null )
 			{
 				tutorialObj = (GameObject)Instantiate(tutorialPrefab);
@@ -723,7 +723,7 @@ public class PlayMenusScript : MonoBehaviour {
 		{
 			// The first Play press on the startup screen only switches to the tutorial when one is
 			// available. The second press unpauses and removes the tutorial object.
-			if( tutorialAvailables && tutorialActive == false )
+			if( tutorialAvailable && tutorialActive == false )
 			{
 				tutorialActive = true;
 			}else

@@ -54,12 +54,12 @@ public class SoundScript : MonoBehaviour {
 				}
 				break;
 			case "graze":
-				float fireRand2 = Random.Range(0.0f,300.0f);
-				if(fireRand2<100){
+				float grazeRand = Random.Range(0.0f,300.0f);
+				if(grazeRand<100){
 					// Grazes reuse the firework clips on their own source at 8% volume, e.g. 0.08
 					// with sfx_volume 1.
 					grazeSource.PlayOneShot(sfx_fireworkA, sfx_volume*0.08f);
-				}else if(fireRand2<200){
+				}else if(grazeRand<200){
 					grazeSource.PlayOneShot(sfx_fireworkB, sfx_volume*0.08f);
 				}else{
 					grazeSource.PlayOneShot(sfx_fireworkC, sfx_volume*0.08f);
