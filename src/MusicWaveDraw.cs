@@ -87,9 +87,9 @@ public class MusicWaveDraw : MonoBehaviour {
 			{
 					// x runs from -0.5 in steps of 1/N, e.g. 1/128 ≈ 0.0078, so the last point
 					// lands just short of +0.5.
-					float x2 = (1f / (float)musicScript.samples.Length) * (i-1);
+					float x2 = (1f / musicScript.samples.Length) * (i-1);
 					GL.Vertex(transform.TransformPoint(new Vector3(x2-0.5f, musicScript.samples[i-1] * height, 0)));
-					x2 = (1f / (float)musicScript.samples.Length) * i;
+					x2 = (1f / musicScript.samples.Length) * i;
 					GL.Vertex(transform.TransformPoint(new Vector3(x2-0.5f, musicScript.samples[i] * height, 0)));
 			}
 		}
@@ -98,7 +98,7 @@ public class MusicWaveDraw : MonoBehaviour {
 		{
 			for(int i=0; i<musicScript.samples.Length; i++)
 			{
-					float x2 = (1f / (float)musicScript.samples.Length) * i;
+					float x2 = (1f / musicScript.samples.Length) * i;
 					float s = musicScript.samples[i] * height * 2;
 					// Clamps to a minimum height of 0.01 so silent or negative samples still draw
 					// a visible stub above the baseline.
@@ -112,7 +112,7 @@ public class MusicWaveDraw : MonoBehaviour {
 		{
 			for(int i=0; i<musicScript.samples.Length; i++)
 			{
-					float x2 = (1f / (float)musicScript.samples.Length) * i;
+					float x2 = (1f / musicScript.samples.Length) * i;
 					float s = musicScript.samples[i] * height * 2;
 					// This mirrors type 1, with bars hanging below the baseline and at least 0.01
 					// long.

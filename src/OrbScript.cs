@@ -60,7 +60,7 @@ public class OrbScript : MonoBehaviour {
 		linePositions[16] = (-Vector3.right * (-Mathf.Sin(floatyB) + 1.5f));
 		linePositions[17] = (linePositions[9]);
 		
-		for(int i=0; i<18; i++)
+		for(int i=0; i<linePositions.Length; i++)
 		{
 			// The rotating child is created once, on the first call, aligned with and parented to
 			// this orb.

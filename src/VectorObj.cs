@@ -52,15 +52,15 @@ public class VectorObj : MonoBehaviour {
 			Vector3 pA = transform.TransformPoint(points[i]);
 			Vector3 pB = transform.TransformPoint(points[i+1]);
 
-				lines[(i*2)]= new Vector3(pA.x, pA.y, pA.z);
-				lines[(i*2)+1]= new Vector3(pB.x, pB.y, pB.z);
+				lines[(i*2)]= pA;
+				lines[(i*2)+1]= pB;
 		}
 		// The closing segment joins the last point back to the first, filling the final two slots.
 		if(isClosed){
 			Vector3 pA = transform.TransformPoint(points[points.Length-1]);
 			Vector3 pB = transform.TransformPoint(points[0]);
-			lines[lines.Length-2]= new Vector3(pA.x, pA.y, pA.z);
-			lines[lines.Length-1]= new Vector3(pB.x, pB.y, pB.z);
+			lines[lines.Length-2]= pA;
+			lines[lines.Length-1]= pB;
 		}
 		return (lines);
 	}
